@@ -46,16 +46,16 @@ namespace WindowsFormsApplication2
         public String                   eticNoFileDownloadable  = "No Files to download!";
         public String                   eticNoEstimableTime     = "..not estimable!";
 
-        public String                   remoteUri               = "https://setup-service.example/web_setup/";
+        public String                   remoteUri               = System.Configuration.ConfigurationManager.AppSettings["remoteUri"];
 
-        public String                   remotePhPUserTest       = "https://setup-service.example/web_setup/login.php";
-        public String                   remotePhPUserTest2      = "https://setup-service.example/web_setup/login.php";
-        public String                   remotePhPUserLog        = "https://setup-service.example/web_setup/save_log_dwl.php";
+        public String                   remotePhPUserTest       = System.Configuration.ConfigurationManager.AppSettings["remoteUri"] + "login.php";
+        public String                   remotePhPUserTest2      = System.Configuration.ConfigurationManager.AppSettings["remoteUri"] + "login.php";
+        public String                   remotePhPUserLog        = System.Configuration.ConfigurationManager.AppSettings["remoteUri"] + "save_log_dwl.php";
         public string                   offuscatorString        = "https://files-service.example/user_area/reserved_files/";
         public string                   offuscatorString2       = "https://files-storage.example/reserved_files/";
 
-        public String                   weburl1                 = "https://setup-service.example/web_setup/startpage.php";
-        public String                   weburl2                 = "https://setup-service.example/web_setup/download_page.php";
+        public String                   weburl1                 = System.Configuration.ConfigurationManager.AppSettings["remoteUri"] + "startpage.php";
+        public String                   weburl2                 = System.Configuration.ConfigurationManager.AppSettings["remoteUri"] + "download_page.php";
         public String                   currClientID            = "0";
 
         public String[]                 FullfileDwlList         = null;
@@ -427,7 +427,7 @@ namespace WindowsFormsApplication2
                 {
                     client.Encoding = Encoding.UTF8; // you can change this to another encoding
                     client.Headers.Add("User-Agent", "Mozilla/4.0 (compatible; MSIE 8.0)");
-                    using (client.OpenRead("https://www.google.com") /* just for checking we don't need the stream to download anything, so think of it as light-weight check*/)
+                    using (client.OpenRead(System.Configuration.ConfigurationManager.AppSettings["internetCheckUri"]) /* just for checking we don't need the stream to download anything, so think of it as light-weight check*/)
                     {
                         return true;
                     }
