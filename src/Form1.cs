@@ -364,7 +364,7 @@ namespace WindowsFormsApplication2
 
                 if (numerCheckNotProgress >= limitCheckNotProgress)
                 {
-                    webClient.CancelAsync();
+                    this.breakDownload = true;
                     labelDownloaded.Text = "...waiting";
                     labelBandType.Text = "...waiting";
                     LogTxt.Text = LogTxt.Text + "Download stopped automatically NO CONNECTION: " + DateTime.Now.ToString("HH:mm:ss") + "\r\n";
