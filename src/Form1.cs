@@ -839,6 +839,7 @@ namespace WindowsFormsApplication2
                 if (loclipReturn == 1)
                 {
                     button2.Enabled = false;
+                    btnLoginCod.Enabled = false;
                 }
             }
             Cursor.Current = Cursors.Default;
