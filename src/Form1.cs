@@ -1206,6 +1206,12 @@ namespace WindowsFormsApplication2
                 existLen = destinationFileInfo.Length;
                 BytesExist = existLen;
             }
+            if (existLen >= bytesDwlList[fileDownloadedIndex])
+            {
+                //file already complete: go on with the next one
+                Completed2();
+                return;
+            }
             System.IO.FileStream saveFileStream;
             if (existLen > 0)
             {
