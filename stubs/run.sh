@@ -7,7 +7,7 @@ here=$(cd "$(dirname "$0")" && pwd)
 program=$here/../src/bin/Debug
 work=$(mktemp -d)
 bash "$here/make-files.sh" "$work/files"
-python3 "$here/websetup_service.py" --port 8931 --files "$work/files" --log "$work/downloads.log" --rate 1000000 &
+python3 "$here/websetup_service.py" --port 8931 --files-port 8930 --files "$work/files" --log "$work/downloads.log" --rate 1000000 &
 service=$!
 trap 'kill $service' EXIT
 cp "$here/WebSetup.exe.config" "$program/"

@@ -7,7 +7,7 @@ It serves, on 127.0.0.1 only, what the web setup client calls (see ../../shared/
   POST /web_setup/login.php          sign in with act=<codes> or u=<sha1 user>&p=<sha1 password>
   POST /web_setup/save_log_dwl.php   records a downloaded file of a client
   GET  /web_setup/startpage.php, /web_setup/download_page.php?img=NAME   small HTML pages
-  GET  /files/NAME                   the files, honouring Range: bytes=N-
+  GET  /files/NAME                   the files, honouring Range: bytes=N- (on --files-port, where given)
 The accounts come from a JSON data file; the files from a folder.
 """
 import argparse
@@ -34,12 +34,13 @@ def sha1_hex(text):
 
 
 class Service:
-    def __init__(self, accounts_file, files_dir, log_file, rate):
+    def __init__(self, accounts_file, files_dir, files_host, log_file, rate):
         with open(accounts_file, encoding='utf-8') as f:
             data = json.load(f)
         self.accounts = data['accounts']
         self.showreel = data['showreel']
         self.files_dir = files_dir
+        self.files_host = files_host
         self.log_file = log_file
         self.rate = rate
         self.failures = {}
@@ -53,7 +54,7 @@ class Service:
                 return account
         return None
 
-    def login(self, form, caller, host):
+    def login(self, form, caller):
         lang = 0 if form.get('lang') == '0' else 1
         key = (caller, datetime.date.today())
         with self.lock:
@@ -72,7 +73,7 @@ class Service:
             MessageReturn='',
             CheckLocalFile=account['check_local_file'],
             IdCli=account['id'],
-            Dvdfiles=['http://%s/files/%s' % (host, quote(name)) for name in account['files']],
+            Dvdfiles=['http://%s/files/%s' % (self.files_host, quote(name)) for name in account['files']],
             Bytefiles=[os.path.getsize(os.path.join(self.files_dir, name)) for name in account['files']],
             DvdVersion=account['version'],
             ShowReelImg=self.showreel,
@@ -120,7 +121,7 @@ class Handler(BaseHTTPRequestHandler):
         form = {k: v[0] for k, v in parse_qs(self.rfile.read(length).decode('utf-8')).items()}
         path = urlsplit(self.path).path
         if path == '/web_setup/login.php':
-            answer = self.service.login(form, self.client_address[0], self.headers.get('Host'))
+            answer = self.service.login(form, self.client_address[0])
             self.send_text(200, json.dumps(answer), 'application/json')
         elif path == '/web_setup/save_log_dwl.php':
             self.send_text(200, self.service.save_log(form), 'text/plain')
@@ -173,12 +174,16 @@ def main():
     parser.add_argument('--accounts', default=os.path.join(os.path.dirname(os.path.abspath(__file__)), 'accounts.json'))
     parser.add_argument('--files', required=True, help='folder of the files to download')
     parser.add_argument('--log', required=True, help='file that records each logged download')
+    parser.add_argument('--files-port', type=int, default=0, help='port of the file host, as the files have a host of their own (0: --port)')
     parser.add_argument('--rate', type=int, default=0, help='bytes per second for the files (0: no limit)')
     args = parser.parse_args()
-    Handler.service = Service(args.accounts, args.files, args.log, args.rate)
-    server = ThreadingHTTPServer(('127.0.0.1', args.port), Handler)
-    server.daemon_threads = True
-    server.serve_forever()
+    files_port = args.files_port or args.port
+    Handler.service = Service(args.accounts, args.files, '127.0.0.1:%d' % files_port, args.log, args.rate)
+    servers = [ThreadingHTTPServer(('127.0.0.1', port), Handler) for port in sorted({args.port, files_port})]
+    for server in servers:
+        server.daemon_threads = True
+        threading.Thread(target=server.serve_forever, daemon=True).start()
+    threading.Event().wait()
 
 
 if __name__ == '__main__':
