@@ -1252,6 +1252,7 @@ namespace WindowsFormsApplication2
                     }
                 }
                 saveFileStream.Close();
+                httpRes.Close();
 
                 Completed2();
             }
