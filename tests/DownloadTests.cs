@@ -135,31 +135,41 @@ namespace WebSetup.Tests
         }
 
         [Test]
-        public void Stop_DuringTheSecondFile_ThenDownloadAgain_Resumes()
+        public void Stop_TwiceDuringTheSecondFile_ThenDownloadAgain_Resumes()
         {
             var form = new Form1();
+            int stops = 0;
             var stop = new Timer { Interval = 20 };
             stop.Tick += delegate
             {
-                if (Ui.Text(form, "dwlPartLab") == "File 2/3" && new FileInfo(Path.Combine(Ui.Downloads, "part2.bin")).Length > 0)
+                if (Ui.Text(form, "dwlPartLab") == "File 2/3" && Ui.Get<Button>(form, "button3").Enabled
+                    && new FileInfo(Path.Combine(Ui.Downloads, "part2.bin")).Length > 500000 * (stops + 1))
                 {
-                    stop.Stop();
+                    stops++;
                     Ui.Click(form, "button3");
                 }
+            };
+            Action stopped = () =>
+            {
+                Assert.IsTrue(Ui.Get<Button>(form, "button1").Enabled, "Download again");
+                Assert.IsFalse(Ui.Visible(form, "button3"));
+                Assert.Less(new FileInfo(Path.Combine(Ui.Downloads, "part2.bin")).Length, 2000000);
             };
             var messages = Ui.Run(form, () =>
             {
                 Ui.SignIn(form, "1111-2222-3333-4444");
                 stop.Start();
                 Ui.Click(form, "button1");
-                Assert.IsTrue(Ui.Get<Button>(form, "button1").Enabled, "Download again");
-                Assert.IsFalse(Ui.Visible(form, "button3"));
-                Assert.Less(new FileInfo(Path.Combine(Ui.Downloads, "part2.bin")).Length, 2000000);
+                stopped();
+                Ui.Click(form, "button1");
+                stopped();
+                stop.Stop();
                 Ui.Click(form, "button1");
                 Assert.IsTrue(Ui.Visible(form, "buttonInstall"));
-            }, DialogResult.Yes, DialogResult.No);
+            }, DialogResult.Yes, DialogResult.Yes, DialogResult.No);
             stop.Dispose();
-            CollectionAssert.AreEqual(new[] { "Stop downloading files ?", "Downloaded files , proceed with the installation ?" }, messages);
+            Assert.AreEqual(2, stops);
+            CollectionAssert.AreEqual(new[] { "Stop downloading files ?", "Stop downloading files ?", "Downloaded files , proceed with the installation ?" }, messages);
             AssertDownloaded(AllFiles);
         }
 
@@ -174,7 +184,7 @@ namespace WebSetup.Tests
                 Ui.SignIn(form, "5555-6666-7777-8888");
                 Assert.IsTrue(Ui.Visible(form, "button1"));
                 Assert.AreEqual(1, form.maxfiledwl);
-                Assert.AreEqual("http://127.0.0.1:" + service.FilesPort + "/files/part2.bin", form.fileDwlList[0]);
+                Assert.AreEqual("http://127.0.0.1:" + Service.FilesPort + "/files/part2.bin", form.fileDwlList[0]);
             });
 
             File.Delete(Path.Combine(Ui.Downloads, "part2.bin"));

@@ -16,13 +16,11 @@ namespace WebSetup.Tests
     public sealed class Service : IDisposable
     {
         public const int Port = 8932;
-        static int started;
+        public const int FilesPort = 8933;
         public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../.."));
         public static string Files = Environment.GetEnvironmentVariable("WEBSETUP_FILES");
 
         public readonly string DownloadLog = Path.GetTempFileName();
-        /// <summary>A new file host port for each service, as the program never closes a stopped download's connection.</summary>
-        public readonly int FilesPort = 8933 + started++ % 50;
         Process process;
 
         public Service()

@@ -75,8 +75,8 @@ namespace WebSetup.Tests
                 Assert.AreEqual("ArredoCAD 12.5", Ui.Text(form, "arredocadVerLabel"));
                 Assert.IsTrue(Ui.Visible(form, "arredocadVerLabel"));
                 string log = Ui.Text(form, "LogTxt");
-                StringAssert.Contains("File 0: http://127.0.0.1:" + service.FilesPort + "/files/part1.bin\r\nByte 0: 3000000", log);
-                StringAssert.Contains("File 2: http://127.0.0.1:" + service.FilesPort + "/files/setup.exe", log);
+                StringAssert.Contains("File 0: http://127.0.0.1:" + Service.FilesPort + "/files/part1.bin\r\nByte 0: 3000000", log);
+                StringAssert.Contains("File 2: http://127.0.0.1:" + Service.FilesPort + "/files/setup.exe", log);
                 Assert.AreEqual(792, form.Width);
                 Assert.IsFalse(Ui.Get<Button>(form, "btnLoginCod").Enabled);
             });
