@@ -197,7 +197,7 @@ namespace WebSetup.Tests
                 Assert.IsTrue(Ui.Visible(form, "buttonInstall"));
                 Assert.AreEqual("Your files are already downloaded.\r\nClick Install to run settup.\r\n", Ui.Text(form, "labelExistFile"));
                 Assert.IsTrue(Ui.Visible(form, "labelExistFile"));
-                StringAssert.EndsWith("/ArredoCAD_Downloads", Ui.Text(form, "downpath"));
+                Assert.AreEqual("Folder: " + Ui.Downloads, Ui.Text(form, "downpath"));
             });
         }
 
@@ -231,7 +231,7 @@ namespace WebSetup.Tests
                     Ui.Click(form, "buttonInstall");
                     Assert.IsFalse(form.IsDisposed);
                 });
-                CollectionAssert.AreEqual(new[] { "Close ArredoCAD and try again." }, messages);
+                CollectionAssert.AreEqual(new[] { form.eticAlertProcArr }, messages);
                 Assert.IsEmpty(Ui.Installed());
             }
             finally

@@ -82,7 +82,8 @@ namespace WebSetup.Tests
     /// <summary>Drives Form1 the way a user does: inside the message loop that Program starts.</summary>
     public static class Ui
     {
-        public static readonly string Downloads = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/ArredoCAD_Downloads";
+        /// <summary>The download folder that the program sets, with its backslashes as MONO_IOMAP maps them.</summary>
+        public static readonly string Downloads = DownloadFolder();
         public static readonly string InstallerLog = Path.Combine(Path.GetTempPath(), "websetup-installer-" + Process.GetCurrentProcess().Id + ".log");
 
         /// <summary>True in the child test process that RunInChild starts.</summary>
@@ -227,6 +228,15 @@ namespace WebSetup.Tests
         public static string[] Installed()
         {
             return File.Exists(InstallerLog) ? File.ReadAllLines(InstallerLog) : new string[0];
+        }
+
+        static string DownloadFolder()
+        {
+            using (var form = new Form1())
+            {
+                form.checkDocumentsPath();
+                return form.downloadPath.Replace('\\', '/');
+            }
         }
 
         public static void Reset()

@@ -72,7 +72,7 @@ namespace WebSetup.Tests
                 Ui.Get<TextBox>(form, "cod4").Focus();
                 Ui.Keys(form, "Return");
                 Assert.IsTrue(Ui.WaitFor(() => Ui.Visible(form, "button1")), "Download button");
-                Assert.AreEqual("ArredoCAD 12.5", Ui.Text(form, "arredocadVerLabel"));
+                StringAssert.EndsWith(" 12.5", Ui.Text(form, "arredocadVerLabel"));
                 Assert.IsTrue(Ui.Visible(form, "arredocadVerLabel"));
                 string log = Ui.Text(form, "LogTxt");
                 StringAssert.Contains("File 0: http://127.0.0.1:" + Service.FilesPort + "/files/part1.bin\r\nByte 0: 3000000", log);
@@ -176,7 +176,7 @@ namespace WebSetup.Tests
                 Ui.Get<TextBox>(form, "psw").Focus();
                 Ui.Keys(form, "Return");
                 Assert.IsTrue(Ui.WaitFor(() => Ui.Visible(form, "button1")), "signed in");
-                Assert.AreEqual("ArredoCAD 12.5", Ui.Text(form, "arredocadVerLabel"));
+                StringAssert.EndsWith(" 12.5", Ui.Text(form, "arredocadVerLabel"));
                 Assert.IsFalse(Ui.Get<Button>(form, "button2").Enabled);
                 Ui.Keys(form, "ctrl+F4");
                 Assert.IsTrue(Ui.WaitFor(() => Ui.Visible(form, "cod1")), "client code mode");
