@@ -1222,22 +1222,22 @@ namespace WindowsFormsApplication2
                 saveFileStream = new System.IO.FileStream(sDestinationPath, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite);
             }
             System.Net.HttpWebRequest httpReq;
-            System.Net.HttpWebResponse httpRes;
+            System.Net.HttpWebResponse httpRes = null;
             httpReq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(sSourceURL);
             httpReq.AddRange((int)existLen);
             System.IO.Stream resStream;
-            httpRes = (System.Net.HttpWebResponse)httpReq.GetResponse();
-            resStream = httpRes.GetResponseStream();
-
-            int bytesSize;
-            long fileSize = httpRes.ContentLength;
-            byte[] downBuffer = new byte[BUFFER_CHUNK_SIZE];
-
-            sw.Start();
-            lastByteReceived = 0;
-            lastSecondReceived = 0;
             try
             {
+                httpRes = (System.Net.HttpWebResponse)httpReq.GetResponse();
+                resStream = httpRes.GetResponseStream();
+
+                int bytesSize;
+                long fileSize = httpRes.ContentLength;
+                byte[] downBuffer = new byte[BUFFER_CHUNK_SIZE];
+
+                sw.Start();
+                lastByteReceived = 0;
+                lastSecondReceived = 0;
                 while ((bytesSize = resStream.Read(downBuffer, 0, downBuffer.Length)) > 0)
                 {
                     saveFileStream.Write(downBuffer, 0, bytesSize);
@@ -1259,7 +1259,19 @@ namespace WindowsFormsApplication2
             catch (System.Exception m)
             {
                 saveFileStream.Close();
+                if (httpRes != null)
+                {
+                    httpRes.Close();
+                }
                 MessageBox.Show(m.Message);
+
+                //stop the download as the user does, and wait for the connection when it is gone
+                this.breakDownload = true;
+                Completed2();
+                if (!button1.Enabled)
+                {
+                    startTimerCheckConn();
+                }
             }
 
         }

@@ -241,9 +241,50 @@ namespace WebSetup.Tests
         }
 
         [Test]
-        public void Watchdog_AfterTwoChecksWithoutData_StopsAndWaitsForTheConnection()
+        public void Watchdog_AfterTwoChecksWithoutData_StopsTheDownloadAndChecksTheConnection()
         {
             var form = new Form1();
+            var connection = (System.Windows.Forms.Timer)Ui.Field(form, "checkConnTimer");
+            bool lostShownAfterOne = false, waitingAfterOne = true, downloadEnabled = true;
+            var watch = new Timer { Interval = 20 };
+            watch.Tick += delegate
+            {
+                if (form.GlobTotBytesReceived > 0)
+                {
+                    watch.Stop();
+                    form.timer_dwl_Tick(null, EventArgs.Empty);
+                    form.timer_dwl_Tick(null, EventArgs.Empty);
+                    lostShownAfterOne = Ui.Visible(form, "labelLostConn");
+                    waitingAfterOne = connection.Enabled;
+                    form.timer_dwl_Tick(null, EventArgs.Empty);
+                    downloadEnabled = Ui.Get<Button>(form, "button1").Enabled;
+                }
+            };
+            Ui.Run(form, () =>
+            {
+                Ui.SignIn(form, "1111-2222-3333-4444");
+                watch.Start();
+                Ui.Click(form, "button1");
+                Assert.IsTrue(lostShownAfterOne, "lost connection picture after the first check without data");
+                Assert.IsFalse(waitingAfterOne);
+                Assert.IsFalse(downloadEnabled, "Download disabled after the second");
+                StringAssert.Contains("Download stopped automatically NO CONNECTION", Ui.Text(form, "LogTxt"));
+                Assert.Less(new FileInfo(Path.Combine(Ui.Downloads, "part1.bin")).Length, 3000000);
+                Assert.IsTrue(connection.Enabled);
+                form.timer_conn_Tick(null, EventArgs.Empty);
+                Assert.IsTrue(Ui.Get<Button>(form, "button1").Enabled);
+                Assert.IsFalse(connection.Enabled);
+                Assert.IsFalse(Ui.Visible(form, "labelLostConn"));
+            });
+            watch.Dispose();
+        }
+
+        [Test]
+        public void Download_WhenTheConnectionDrops_StopsWaitsForItAndResumes()
+        {
+            var form = new Form1();
+            var connection = (System.Windows.Forms.Timer)Ui.Field(form, "checkConnTimer");
+            var watchdog = (System.Windows.Forms.Timer)Ui.Field(form, "globDwlTimer");
             var drop = new Timer { Interval = 20 };
             drop.Tick += delegate
             {
@@ -253,29 +294,32 @@ namespace WebSetup.Tests
                     service.Dispose();
                 }
             };
-            Ui.Run(form, () =>
+            Action stoppedAndBack = () =>
             {
-                Ui.SignIn(form, "1111-2222-3333-4444");
-                drop.Start();
-                Ui.Click(form, "button1");
-                var connection = (System.Windows.Forms.Timer)Ui.Field(form, "checkConnTimer");
-                form.timer_dwl_Tick(null, EventArgs.Empty);
-                form.timer_dwl_Tick(null, EventArgs.Empty);
-                Assert.IsTrue(Ui.Visible(form, "labelLostConn"));
-                Assert.IsFalse(connection.Enabled);
-                form.timer_dwl_Tick(null, EventArgs.Empty);
-                StringAssert.Contains("Download stopped automatically NO CONNECTION", Ui.Text(form, "LogTxt"));
+                Assert.IsFalse(Ui.Visible(form, "button3"), "the form is reset");
+                Assert.IsFalse(watchdog.Enabled);
                 Assert.IsFalse(Ui.Get<Button>(form, "button1").Enabled);
-                Assert.IsTrue(connection.Enabled);
-                form.timer_conn_Tick(null, EventArgs.Empty);
-                Assert.IsTrue(connection.Enabled, "still no connection");
+                Assert.IsTrue(connection.Enabled, "the connection is checked");
                 service = new Service();
                 form.timer_conn_Tick(null, EventArgs.Empty);
                 Assert.IsTrue(Ui.Get<Button>(form, "button1").Enabled);
-                Assert.IsFalse(connection.Enabled);
-                Assert.IsFalse(Ui.Visible(form, "labelLostConn"));
-            });
+            };
+            var messages = Ui.Run(form, () =>
+            {
+                Ui.SignIn(form, "1111-2222-3333-4444");
+                service.Dispose();
+                Ui.Click(form, "button1");
+                stoppedAndBack();
+                drop.Start();
+                Ui.Click(form, "button1");
+                stoppedAndBack();
+                Ui.Click(form, "button1");
+                Assert.IsTrue(Ui.Visible(form, "buttonInstall"));
+            }, DialogResult.OK, DialogResult.OK, DialogResult.No);
             drop.Dispose();
+            Assert.AreEqual(3, messages.Count);
+            Assert.AreEqual("Downloaded files , proceed with the installation ?", messages[2]);
+            AssertDownloaded(AllFiles);
         }
 
         static Process StartNamed(string name)
