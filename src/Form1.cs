@@ -1224,7 +1224,7 @@ namespace WindowsFormsApplication2
             System.Net.HttpWebRequest httpReq;
             System.Net.HttpWebResponse httpRes = null;
             httpReq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(sSourceURL);
-            httpReq.AddRange((int)existLen);
+            httpReq.AddRange(existLen);
             System.IO.Stream resStream;
             try
             {

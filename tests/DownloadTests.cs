@@ -322,6 +322,51 @@ namespace WebSetup.Tests
             AssertDownloaded(AllFiles);
         }
 
+        [Test]
+        public void Download_ResumesAFilePastTwoGigabytes()
+        {
+            string served = Path.Combine(Service.Files, "big.bin"), local = Path.Combine(Ui.Downloads, "big.bin");
+            long size = new FileInfo(served).Length;
+            byte[] end = new byte[1000];
+            using (var file = File.OpenRead(served))
+            {
+                file.Seek(size - end.Length, SeekOrigin.Begin);
+                file.Read(end, 0, end.Length);
+            }
+            Directory.CreateDirectory(Ui.Downloads);
+            using (var file = new FileStream(local, FileMode.Create))
+            {
+                file.SetLength(size - end.Length);
+                file.Seek(0, SeekOrigin.End);
+                file.Write(end, 0, 500);
+            }
+            var form = new Form1();
+            var guard = new Timer { Interval = 20 };
+            guard.Tick += delegate
+            {
+                if (new FileInfo(local).Length > size && Ui.Get<Button>(form, "button3").Enabled)
+                {
+                    Ui.Click(form, "button3");
+                }
+            };
+            var messages = Ui.Run(form, () =>
+            {
+                Ui.SignIn(form, "2468-1357-2468-1357");
+                guard.Start();
+                Ui.Click(form, "button1");
+            }, DialogResult.Yes);
+            guard.Dispose();
+            CollectionAssert.AreEqual(new[] { "Download completed!" }, messages);
+            Assert.AreEqual(size, new FileInfo(local).Length);
+            byte[] got = new byte[end.Length];
+            using (var file = File.OpenRead(local))
+            {
+                file.Seek(size - end.Length, SeekOrigin.Begin);
+                file.Read(got, 0, got.Length);
+            }
+            CollectionAssert.AreEqual(end, got);
+        }
+
         static Process StartNamed(string name)
         {
             string copy = Path.Combine(Path.GetTempPath(), name);
