@@ -1303,7 +1303,7 @@ namespace WindowsFormsApplication2
                 {
                     long totalBytesRemaning = ((GlobTotBytesToReceive - GlobTotBytesReceived));
                     TimeSpan ts = TimeSpan.FromSeconds(totalBytesRemaning / byteSpeed);
-                    var shhh = ts.ToString(@"hh");
+                    var shhh = ((int)ts.TotalHours).ToString("00");
                     var smm = ts.ToString(@"mm");
                     var sss = ts.ToString(@"ss");
                     timeStimaText = String.Format("{0} h {1} m ", shhh.ToString(), smm.ToString());
@@ -1559,7 +1559,7 @@ namespace WindowsFormsApplication2
             {
                 long totalBytesRemaning = ((GlobTotBytesToReceive - GlobTotBytesReceived));
                 TimeSpan ts = TimeSpan.FromSeconds((float)((GlobSecondDownload * totalBytesRemaning) / GlobTotBytesReceived));
-                var shhh = ts.ToString(@"hh");
+                var shhh = ((int)ts.TotalHours).ToString("00");
                 var smm = ts.ToString(@"mm");
                 var sss = ts.ToString(@"ss");
                 timeStimaText = String.Format("{0} h {1} m ", shhh.ToString(), smm.ToString());
