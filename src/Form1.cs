@@ -99,6 +99,7 @@ namespace WindowsFormsApplication2
         Stopwatch                       sw                      = new Stopwatch();
         private Timer t                                         = new Timer();
         private SHA1                    sha                     = new SHA1CryptoServiceProvider();
+        private ToolTip                 tt                      = new ToolTip();
 
         public Form1()
         {
@@ -1790,13 +1791,11 @@ namespace WindowsFormsApplication2
         private void pictureBoxFolder_MouseEnter(object sender, EventArgs e)
         {
             this.pictureBoxFolder.Cursor = Cursors.Hand;
-            ToolTip tt = new ToolTip();
             tt.SetToolTip(this.pictureBoxFolder, this.eticToolOpenFold);
         }
         private void pictureWebCtrl_MouseEnter(object sender, EventArgs e)
         {
             this.pictureWebCtrl.Cursor = Cursors.Hand;
-            ToolTip tt = new ToolTip();
             tt.SetToolTip(this.pictureWebCtrl, this.eticToolCtrlSlider);
         }
         private void pictureBoxFolder_Click(object sender, EventArgs e)
@@ -1818,7 +1817,6 @@ namespace WindowsFormsApplication2
         private void pictureBoxViewPsw_MouseEnter(object sender, EventArgs e)
         {
             this.pictureBoxViewPsw.Cursor = Cursors.Hand;
-            ToolTip tt = new ToolTip();
             tt.SetToolTip(this.pictureBoxViewPsw, "Unmask password");
         }
 
