@@ -288,7 +288,7 @@ namespace WebSetup.Tests
             var drop = new Timer { Interval = 20 };
             drop.Tick += delegate
             {
-                if (File.Exists(Path.Combine(Ui.Downloads, "part1.bin")) && new FileInfo(Path.Combine(Ui.Downloads, "part1.bin")).Length > 0)
+                if (form.GlobTotBytesReceived > 0)
                 {
                     drop.Stop();
                     service.Dispose();
@@ -327,12 +327,17 @@ namespace WebSetup.Tests
         {
             string served = Path.Combine(Service.Files, "big.bin"), local = Path.Combine(Ui.Downloads, "big.bin");
             long size = new FileInfo(served).Length;
-            byte[] end = new byte[1000];
-            using (var file = File.OpenRead(served))
+            Func<string, byte[]> lastThousand = path =>
             {
-                file.Seek(size - end.Length, SeekOrigin.Begin);
-                file.Read(end, 0, end.Length);
-            }
+                byte[] bytes = new byte[1000];
+                using (var file = File.OpenRead(path))
+                {
+                    file.Seek(size - bytes.Length, SeekOrigin.Begin);
+                    file.Read(bytes, 0, bytes.Length);
+                }
+                return bytes;
+            };
+            byte[] end = lastThousand(served);
             Directory.CreateDirectory(Ui.Downloads);
             using (var file = new FileStream(local, FileMode.Create))
             {
@@ -358,13 +363,7 @@ namespace WebSetup.Tests
             guard.Dispose();
             CollectionAssert.AreEqual(new[] { "Download completed!" }, messages);
             Assert.AreEqual(size, new FileInfo(local).Length);
-            byte[] got = new byte[end.Length];
-            using (var file = File.OpenRead(local))
-            {
-                file.Seek(size - end.Length, SeekOrigin.Begin);
-                file.Read(got, 0, got.Length);
-            }
-            CollectionAssert.AreEqual(end, got);
+            CollectionAssert.AreEqual(end, lastThousand(local));
         }
 
         static Process StartNamed(string name)
