@@ -1233,7 +1233,6 @@ namespace WindowsFormsApplication2
                 resStream = httpRes.GetResponseStream();
 
                 int bytesSize;
-                long fileSize = httpRes.ContentLength;
                 byte[] downBuffer = new byte[BUFFER_CHUNK_SIZE];
 
                 sw.Start();
@@ -1291,7 +1290,6 @@ namespace WindowsFormsApplication2
             }
 
             String timeStimaText = "";
-            int currSec = (int)sw.Elapsed.TotalSeconds % 5;
             long intervalloTime = (int)sw.Elapsed.TotalSeconds - lastSecondReceived;
             lastSecondReceived = (long)sw.Elapsed.TotalSeconds;
             GlobSecondDownload = GlobSecondDownload + intervalloTime;
@@ -1306,7 +1304,6 @@ namespace WindowsFormsApplication2
                     TimeSpan ts = TimeSpan.FromSeconds(totalBytesRemaning / byteSpeed);
                     var shhh = ((int)ts.TotalHours).ToString("00");
                     var smm = ts.ToString(@"mm");
-                    var sss = ts.ToString(@"ss");
                     timeStimaText = String.Format("{0} h {1} m ", shhh.ToString(), smm.ToString());
                 }
                 else
@@ -1325,7 +1322,6 @@ namespace WindowsFormsApplication2
             if (this.maxBandPower != kbSpeed)
             {
                 this.maxBandPower = kbSpeed;
-                double speedConnSec = BytesReceived / 1024d / sw.Elapsed.TotalSeconds;
                 if (this.maxBandPower == 0)
                 {
                     bandType = "No Internet";
@@ -1433,8 +1429,6 @@ namespace WindowsFormsApplication2
             {
                 fileDownloadedIndex++;
                 myStringWebResource = fileDwlList[fileDownloadedIndex];
-                long bytesWebResource = bytesDwlList[fileDownloadedIndex];
-
                 filenameLocal = getFilenameLocalFromWeb(myStringWebResource);
                 fileDwlLab.Text = "File: " + filenameLocal;
                 dwlPartLab.Text = "File " + (fileDownloadedIndex + 1) + "/" + maxfiledwl;
@@ -1549,7 +1543,6 @@ namespace WindowsFormsApplication2
             }
 
             String timeStimaText = "";
-            int currSec = (int)sw.Elapsed.TotalSeconds % 5;
             long intervalloTime = (int)sw.Elapsed.TotalSeconds - lastSecondReceived;
             lastSecondReceived = (long)sw.Elapsed.TotalSeconds;
             GlobSecondDownload = GlobSecondDownload + intervalloTime;
@@ -1562,7 +1555,6 @@ namespace WindowsFormsApplication2
                 TimeSpan ts = TimeSpan.FromSeconds((float)((GlobSecondDownload * totalBytesRemaning) / GlobTotBytesReceived));
                 var shhh = ((int)ts.TotalHours).ToString("00");
                 var smm = ts.ToString(@"mm");
-                var sss = ts.ToString(@"ss");
                 timeStimaText = String.Format("{0} h {1} m ", shhh.ToString(), smm.ToString());
 
             }
@@ -1576,7 +1568,6 @@ namespace WindowsFormsApplication2
             if (this.maxBandPower != kbSpeed)
             {
                 this.maxBandPower = kbSpeed;
-                double speedConnSec = e.BytesReceived / 1024d / sw.Elapsed.TotalSeconds;
                 if (this.maxBandPower == 0)
                 {
                     bandType = "No Internet";
