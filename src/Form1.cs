@@ -661,8 +661,7 @@ namespace WindowsFormsApplication2
             else
             {
                 //codes
-                string codiciClient = "";
-                codiciClient = cod1.Text.ToString() + cod2.Text.ToString() + cod3.Text.ToString() + cod4.Text.ToString();
+                string codiciClient = cod1.Text + cod2.Text + cod3.Text + cod4.Text;
                 if (codiciClient.Length == 0)
                 {
                     MessageBox.Show(eticNoDataLogin2);
@@ -850,8 +849,7 @@ namespace WindowsFormsApplication2
 
         public static string GetPhpResultGen(string phpurl, string post_arg)
         {
-            String authStrIpoth = post_arg;
-            byte[] authDataSendIpoth = System.Text.Encoding.UTF8.GetBytes(authStrIpoth);
+            byte[] authDataSendIpoth = System.Text.Encoding.UTF8.GetBytes(post_arg);
 
             HttpWebRequest authHttpWebRequestIpoth = (HttpWebRequest)HttpWebRequest.Create(phpurl);
             authHttpWebRequestIpoth.Method = "POST";
@@ -1304,7 +1302,7 @@ namespace WindowsFormsApplication2
                     TimeSpan ts = TimeSpan.FromSeconds(totalBytesRemaning / byteSpeed);
                     var shhh = ((int)ts.TotalHours).ToString("00");
                     var smm = ts.ToString(@"mm");
-                    timeStimaText = String.Format("{0} h {1} m ", shhh.ToString(), smm.ToString());
+                    timeStimaText = String.Format("{0} h {1} m ", shhh, smm);
                 }
                 else
                 {
@@ -1555,7 +1553,7 @@ namespace WindowsFormsApplication2
                 TimeSpan ts = TimeSpan.FromSeconds((float)((GlobSecondDownload * totalBytesRemaning) / GlobTotBytesReceived));
                 var shhh = ((int)ts.TotalHours).ToString("00");
                 var smm = ts.ToString(@"mm");
-                timeStimaText = String.Format("{0} h {1} m ", shhh.ToString(), smm.ToString());
+                timeStimaText = String.Format("{0} h {1} m ", shhh, smm);
 
             }
             else
