@@ -1245,7 +1245,7 @@ namespace WindowsFormsApplication2
                     ProgressChanged2(BytesExist, existLen);
                     if (this.breakDownload == true)
                     {
-                        labelSpeed.Text = String.Format("{0} Mb/s", (((float)0)).ToString("0.00"));
+                        labelSpeed.Text = String.Format("{0} Mb/s", 0f.ToString("0.00"));
                         break;
                     }
                 }
@@ -1358,7 +1358,7 @@ namespace WindowsFormsApplication2
                 labelBandType.Text = this.eticConnection + ": " + bandType;
             }
 
-            GlobPercentage = ((decimal)GlobTotBytesReceived / (decimal)GlobTotBytesToReceive) * 100;
+            GlobPercentage = ((decimal)GlobTotBytesReceived / GlobTotBytesToReceive) * 100;
             if (GlobPercentage > 100)
             {
                 GlobPercentage = 100;
@@ -1604,7 +1604,7 @@ namespace WindowsFormsApplication2
                 labelBandType.Text = this.eticConnection + ": " + bandType;
             }
 
-            GlobPercentage = ((decimal)GlobTotBytesReceived / (decimal)GlobTotBytesToReceive) * 100;
+            GlobPercentage = ((decimal)GlobTotBytesReceived / GlobTotBytesToReceive) * 100;
             progressBar.Value = (int)(GlobPercentage);
 
             labelPerc.Text = ((int)(GlobPercentage)).ToString() + "%";
