@@ -865,7 +865,7 @@ namespace WindowsFormsApplication2
             Char[] aryTextBuffer = new Char[256];
             int countIpoth;
             var sb = new StringBuilder();
-            while ((countIpoth = sr.Read(aryTextBuffer, 0, 256)) > 0)
+            while ((countIpoth = sr.Read(aryTextBuffer, 0, aryTextBuffer.Length)) > 0)
             {
                 sb.Append(aryTextBuffer, 0, countIpoth);
             }
@@ -896,7 +896,7 @@ namespace WindowsFormsApplication2
             Char[] aryTextBuffer = new Char[256];
             int countIpoth;
             var sb = new StringBuilder();
-            while ((countIpoth = sr.Read(aryTextBuffer, 0, 256)) > 0)
+            while ((countIpoth = sr.Read(aryTextBuffer, 0, aryTextBuffer.Length)) > 0)
             {
                 sb.Append(aryTextBuffer, 0, countIpoth);
             }
@@ -927,7 +927,7 @@ namespace WindowsFormsApplication2
             Char[] aryTextBuffer = new Char[256];
             int countIpoth;
             var sb = new StringBuilder();
-            while ((countIpoth = sr.Read(aryTextBuffer, 0, 256)) > 0)
+            while ((countIpoth = sr.Read(aryTextBuffer, 0, aryTextBuffer.Length)) > 0)
             {
                 sb.Append(aryTextBuffer, 0, countIpoth);
             }
