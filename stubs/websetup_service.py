@@ -1,7 +1,7 @@
 #!/usr/bin/env python3
 """Stand-in for the vendor's web setup service, its file host and the internet check page.
 
-It serves, on 127.0.0.1 only, what the web setup client calls (see ../../shared/JOBS.md):
+It serves, on 127.0.0.1 only, what the web setup client calls:
   GET  /                             200: the internet check
   GET  /web_setup/login.php          200: the "is the server up" check
   POST /web_setup/login.php          sign in with act=<codes> or u=<sha1 user>&p=<sha1 password>
